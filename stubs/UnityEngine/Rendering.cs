@@ -8,8 +8,8 @@ namespace UnityEngine
     {
         // (host) an orthographic camera's half height in world units, and its size in pixels.
         public float orthographicSize = 5;
-        public int pixelWidth = 640;
-        public int pixelHeight = 360;
+        public int pixelWidth;
+        public int pixelHeight;
 
         public static Camera main => Object.FindObjectsOfType<Camera>()[0];
 
