@@ -15,7 +15,8 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
 
-            Vector2 pointer = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Camera camera = Camera.main;
+            Vector2 pointer = camera.ScreenToWorldPoint(Input.mousePosition);
             List<Collider2D> nowUnder = Physics2D.OverlapPointAll(pointer).ToList();
             foreach (Collider2D collider in underPointer.Except(nowUnder))
             {
@@ -67,7 +68,7 @@ namespace UnityEngine
             foreach (Renderer renderer in Object.FindObjectsOfType<Renderer>())
             {
                 bool wasVisible = renderer.isVisible;
-                renderer.isVisible = Camera.main.Sees(renderer.transform.position);
+                renderer.isVisible = camera.Sees(renderer.transform.position);
                 if (wasVisible && !renderer.isVisible)
                 {
                     renderer.gameObject.SendMessage("OnBecameInvisible");
