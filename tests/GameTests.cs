@@ -55,9 +55,14 @@ public class GameTests
         Assert.True(first.GetComponent<Rigidbody2D>().velocity.x < 0);
         Assert.Null(Shown("StartButton"));
 
+        // The wave goes on while an asteroid is still to come, even with none left on screen.
+        Object.Destroy(first.gameObject);
+        Play("wait 0.1");
+        Assert.Null(Shown("StartButton"));
+
         Play("wait 4");
         Asteroid[] spawned = Object.FindObjectsOfType<Asteroid>();
-        Assert.Equal(2, spawned.Length);
+        Assert.Single(spawned);
         Assert.Equal("1", Shown("Wave"));
         foreach (Asteroid asteroid in spawned)
         {

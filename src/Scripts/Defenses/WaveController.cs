@@ -79,7 +79,7 @@ public class WaveController : MonoBehaviour {
     void CheckForWaveComplete()
     {
         if (isWaveComplete) return;
-        if (asteroidSpawnTimings.Count > 0 && Time.time < waveStartTime + asteroidSpawnTimings[0]) return;
+        if (asteroidSpawnTimings.Count > 0) return;
         
         List<GameObject> newAsteroids = new List<GameObject>();
 
