@@ -75,10 +75,10 @@ public class ShotProjectile : MonoBehaviour
     {
         if (explosionParticles == null) return;
 
-        GameObject instatiated = Instantiate(explosionParticles, transform.position, Quaternion.identity);
-        ParticleSystem particles = instatiated.GetComponent<ParticleSystem>();
+        GameObject instantiated = Instantiate(explosionParticles, transform.position, Quaternion.identity);
+        ParticleSystem particles = instantiated.GetComponent<ParticleSystem>();
         var shape = particles.shape;
         shape.radius = explosionRange;
-        Destroy(instatiated, particles.startLifetime);
+        Destroy(instantiated, particles.startLifetime);
     }
 }

@@ -100,10 +100,10 @@ public class Turret : MonoBehaviour
             direction = rotation * direction;
 
             Vector3 offset = transform.right.normalized * 8f;
-            GameObject instatiated = Instantiate(projectile, transform.position + offset, transform.rotation * rotation);
-            Rigidbody2D projectileBody = instatiated.GetComponent<Rigidbody2D>();
+            GameObject instantiated = Instantiate(projectile, transform.position + offset, transform.rotation * rotation);
+            Rigidbody2D projectileBody = instantiated.GetComponent<Rigidbody2D>();
             projectileBody.velocity = direction;
-            instatiated.SendMessage("SetAttributes", damage);
+            instantiated.SendMessage("SetAttributes", damage);
 
             lastFireTime = Time.time;
         }

@@ -81,7 +81,7 @@ public class Asteroid : MonoBehaviour
 
     private void SpawnBreakupParticles()
     {
-        GameObject instatiated = Instantiate(breakupParticles, transform.position, Quaternion.identity);
-        Destroy(instatiated, 1f);
+        GameObject instantiated = Instantiate(breakupParticles, transform.position, Quaternion.identity);
+        Destroy(instantiated, 1f);
     }
 }
