@@ -58,7 +58,7 @@ public class Asteroid : MonoBehaviour
     {
         foreach (GameObject obj in breakupAsteroids)
         {
-            Vector3 addPosition = new Vector3(0, Random.Range(-20, 20), 0); ;
+            Vector3 addPosition = new Vector3(0, Random.Range(-20, 20), 0);
             GameObject instantiated = Instantiate(obj, transform.position + addPosition, Quaternion.identity);
             Rigidbody2D child = instantiated.GetComponent<Rigidbody2D>();
             Vector2 childDirection = new Vector2(0, Random.Range(-20, 20));
