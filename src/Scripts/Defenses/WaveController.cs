@@ -40,7 +40,6 @@ public class WaveController : MonoBehaviour {
     public int asteroidSpawnSpreadY = 120;
 
     private float lastAsteroidSpawnTime;
-    private float waveStartTime;
     private List<GameObject> asteroidsRemaining = new List<GameObject>();
     private List<GameObject> currentAsteroids = new List<GameObject>();
     private List<float> asteroidSpawnTimings = new List<float>();
@@ -67,7 +66,6 @@ public class WaveController : MonoBehaviour {
     {
         isWaveComplete = false;
         CalculateAsteroids();
-        waveStartTime = Time.time;
     }
 
     void DecrementAsteroidTimings()
